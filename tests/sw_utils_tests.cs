@@ -10,6 +10,10 @@ public class sw_utils_tests
 			sw_utils.build_connection_string("usr", "pwd", "srv", "db"));
 		Assert.Equal("packet size=4096;Integrated Security=SSPI;data source=srv;persist security info=True;initial catalog=db",
 			sw_utils.build_connection_string_wa("srv", "db"));
+
+		System.Data.Common.DbConnectionStringBuilder l_parsed = new System.Data.Common.DbConnectionStringBuilder();
+		l_parsed.ConnectionString = sw_utils.build_connection_string("usr", "my;pass\"word", "srv", "db");
+		Assert.Equal("my;pass\"word", l_parsed["password"]);
 	}
 
 	[Fact]

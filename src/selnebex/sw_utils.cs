@@ -15,7 +15,14 @@ namespace selnebex
 			string l_username = a_username;
 			string l_password = a_password;
 
-			result = "packet size=4096;user id=" + l_username + ";data source=" + a_server + ";persist security info=True;initial catalog=" + a_database + ";password=" + l_password;
+			System.Data.Common.DbConnectionStringBuilder l_builder = new System.Data.Common.DbConnectionStringBuilder();
+			l_builder["packet size"] = 4096;
+			l_builder["user id"] = l_username;
+			l_builder["data source"] = a_server;
+			l_builder["persist security info"] = true;
+			l_builder["initial catalog"] = a_database;
+			l_builder["password"] = l_password;
+			result = l_builder.ConnectionString;
 
 			return result;
 		}
