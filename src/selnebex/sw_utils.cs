@@ -12,16 +12,13 @@ namespace selnebex
 		{
 			string result;
 
-			string l_username = a_username;
-			string l_password = a_password;
-
 			System.Data.Common.DbConnectionStringBuilder l_builder = new System.Data.Common.DbConnectionStringBuilder();
 			l_builder["packet size"] = 4096;
-			l_builder["user id"] = l_username;
+			l_builder["user id"] = a_username;
 			l_builder["data source"] = a_server;
 			l_builder["persist security info"] = true;
 			l_builder["initial catalog"] = a_database;
-			l_builder["password"] = l_password;
+			l_builder["password"] = a_password;
 			result = l_builder.ConnectionString;
 
 			return result;
@@ -169,8 +166,7 @@ namespace selnebex
 				result += (char)x2;
 			}
 
-			l_value = result;
-			l_value = BinaryStringToString(l_value);
+			l_value = BinaryStringToString(result);
 
 
 			l_binary_report_encode_string = "";
@@ -240,7 +236,6 @@ namespace selnebex
 			System.IO.MemoryStream result2stream = new MemoryStream();
 
 			string l_encode_string = C_SW_ENCRYPT_1;
-			char l_char;
 			System.Byte[] l_byte = new System.Byte[4];
 			string l_value = "", l_binary_report_encode_string = "";
 			System.Random rnd = new Random();
@@ -274,12 +269,11 @@ namespace selnebex
 			// read valuestream in
 			valuestream.Position = 0;
 			valuestream.Read(l_byte, 0, 1); 
-			l_char = (char)l_byte[0];
 			resultstream.Write(l_byte, 0, 1);
 			if (valuestream.Length > 1)
 			{
 				valuestream.Position = 1;
-				random_character = l_char;
+				random_character = (char)l_byte[0];
 				while (valuestream.Position < valuestream.Length) 
 				{
 					valuestream.Read(l_byte, 0, 1); 
