@@ -64,7 +64,7 @@ namespace selnebex
 			for (i = 1; i <= AStream.Length; i++)
 			{
 				AStream.Read(x, 0, 1);
-				l_result_element = "0" + ((int)x[0]).ToString("X");
+				l_result_element = "0" + x[0].ToString("X");
 				if (l_result_element.Length > 2)
 					l_result_element = l_result_element.Substring(1, 2);
 				result += l_result_element;
@@ -161,7 +161,7 @@ namespace selnebex
 			result = "";
 			for (int i = 1; i <= l_value.Length; i++)
 			{
-				int x2 = (int)l_value[i -1] ^ (int)l_binary_report_encode_string[i -1];
+				int x2 = l_value[i -1] ^ l_binary_report_encode_string[i -1];
 
 				result += (char)x2;
 			}
@@ -277,7 +277,7 @@ namespace selnebex
 				while (valuestream.Position < valuestream.Length) 
 				{
 					valuestream.Read(l_byte, 0, 1); 
-					l_byte[0] = (byte)(Convert.ToInt32(random_character) ^ Convert.ToInt32((char)l_byte[0]));
+					l_byte[0] = (byte)(Convert.ToInt32(random_character) ^ Convert.ToInt32(l_byte[0]));
 					random_character = (char)l_byte[0]; 
 					resultstream.Write(l_byte, 0, 1);
 				}
@@ -296,7 +296,7 @@ namespace selnebex
 			for (int i = 0; i < l_binary_report_encode_string.Length; i++)
 			{
 				resultstream.Read(l_byte, 0, 1);
-				l_temp_int = Convert.ToInt32((char)l_byte[0]) ^ Convert.ToInt32(l_binary_report_encode_string[i]);
+				l_temp_int = Convert.ToInt32(l_byte[0]) ^ Convert.ToInt32(l_binary_report_encode_string[i]);
 
 				l_byte[0] = (byte) l_temp_int;
 				result2stream.Write (l_byte, 0, 1);
@@ -380,7 +380,7 @@ namespace selnebex
 				l_scale = x-1;// Need the scale to multiple fist char by 16^scale and so on
 				sTC = AString.Substring(0,1);
 
-				l_scale = Convert.ToInt32(Decimal.Truncate((decimal)Math.Pow(16,l_scale)));
+				l_scale = Convert.ToInt32(Math.Pow(16,l_scale));
 				if (sTC == "1") l_result += l_scale;
 				if (sTC == "2") l_result += 2*l_scale;
 				if (sTC == "3") l_result += 3*l_scale;
