@@ -149,19 +149,19 @@ namespace selnebex
 			string result = "";
 
 			string l_encode_string = C_SW_ENCRYPT_1;
-			string l_value = BinaryStringToString(AString), l_binary_report_encode_string = "";
+			string l_value = BinaryStringToString(AString), l_repeated_encode_string = "";
 
-			while (l_value.Length > l_binary_report_encode_string.Length)
+			while (l_value.Length > l_repeated_encode_string.Length)
 			{
-				l_binary_report_encode_string += l_encode_string;
+				l_repeated_encode_string += l_encode_string;
 			}
 
-			l_binary_report_encode_string = l_binary_report_encode_string.Substring(0, l_value.Length);
+			l_repeated_encode_string = l_repeated_encode_string.Substring(0, l_value.Length);
 
 			result = "";
 			for (int i = 1; i <= l_value.Length; i++)
 			{
-				int x2 = l_value[i -1] ^ l_binary_report_encode_string[i -1];
+				int x2 = l_value[i -1] ^ l_repeated_encode_string[i -1];
 
 				result += (char)x2;
 			}
@@ -169,14 +169,14 @@ namespace selnebex
 			l_value = BinaryStringToString(result);
 
 
-			l_binary_report_encode_string = "";
+			l_repeated_encode_string = "";
 			for (int i = 1; i <= l_value.Length; i++)
 			{
 				if (i % 2 == 0)
-					l_binary_report_encode_string += l_value[i -1];
+					l_repeated_encode_string += l_value[i -1];
 			}
 
-			return l_binary_report_encode_string;			
+			return l_repeated_encode_string;			
 		}
 
 		public static string sw_simple_encode_1(string value, bool randomize)
@@ -184,7 +184,7 @@ namespace selnebex
 			string result = "";
 
 			string l_encode_string = C_SW_ENCRYPT_1;
-			string l_value = "", l_binary_report_encode_string = "";
+			string l_value = "", l_repeated_encode_string = "";
 			System.Random rnd = new Random();
 			char random_character;
 			int l_temp_int;
@@ -208,17 +208,17 @@ namespace selnebex
 
 			l_value = StringToBinaryString(l_value);
 
-			while (l_value.Length > l_binary_report_encode_string.Length)
+			while (l_value.Length > l_repeated_encode_string.Length)
 			{
-				l_binary_report_encode_string += l_encode_string;
+				l_repeated_encode_string += l_encode_string;
 			}
 
-			l_binary_report_encode_string = l_binary_report_encode_string.Substring(0, l_value.Length);
+			l_repeated_encode_string = l_repeated_encode_string.Substring(0, l_value.Length);
 
 			result = "";
 			for (int i = 0; i < l_value.Length; i++)
 			{
-				l_temp_int = Convert.ToInt32(l_value[i]) ^ Convert.ToInt32(l_binary_report_encode_string[i]);
+				l_temp_int = Convert.ToInt32(l_value[i]) ^ Convert.ToInt32(l_repeated_encode_string[i]);
 
 				result += (char)l_temp_int;
 			}
@@ -237,7 +237,7 @@ namespace selnebex
 
 			string l_encode_string = C_SW_ENCRYPT_1;
 			System.Byte[] l_byte = new System.Byte[4];
-			string l_value = "", l_binary_report_encode_string = "";
+			string l_value = "", l_repeated_encode_string = "";
 			System.Random rnd = new Random();
 			char random_character;
 			int l_temp_int;
@@ -284,19 +284,19 @@ namespace selnebex
 			}
 
 
-			while (l_value.Length > l_binary_report_encode_string.Length)
+			while (l_value.Length > l_repeated_encode_string.Length)
 			{
-				l_binary_report_encode_string += l_encode_string;
+				l_repeated_encode_string += l_encode_string;
 			}
 
-			l_binary_report_encode_string = l_binary_report_encode_string.Substring(0, l_value.Length);
+			l_repeated_encode_string = l_repeated_encode_string.Substring(0, l_value.Length);
 
 			resultstream.Position = 0;
 
-			for (int i = 0; i < l_binary_report_encode_string.Length; i++)
+			for (int i = 0; i < l_repeated_encode_string.Length; i++)
 			{
 				resultstream.Read(l_byte, 0, 1);
-				l_temp_int = Convert.ToInt32(l_byte[0]) ^ Convert.ToInt32(l_binary_report_encode_string[i]);
+				l_temp_int = Convert.ToInt32(l_byte[0]) ^ Convert.ToInt32(l_repeated_encode_string[i]);
 
 				l_byte[0] = (byte) l_temp_int;
 				result2stream.Write (l_byte, 0, 1);
@@ -317,23 +317,23 @@ namespace selnebex
 			char l_char, l_char2;
 			System.Byte[] l_byte = new System.Byte[4];
 
-			string l_binary_report_encode_string = "";
-			while (result3stream.Length > l_binary_report_encode_string.Length)
+			string l_repeated_encode_string = "";
+			while (result3stream.Length > l_repeated_encode_string.Length)
 			{
-				l_binary_report_encode_string += l_encode_string;
+				l_repeated_encode_string += l_encode_string;
 			}
 
-			l_binary_report_encode_string = l_binary_report_encode_string.Substring(0, (int)result3stream.Length);
+			l_repeated_encode_string = l_repeated_encode_string.Substring(0, (int)result3stream.Length);
 
 
 			// write result3stream to resultstream
 			result3stream.Position = 0;
 
-			for (int i = 0; i < l_binary_report_encode_string.Length; i++)
+			for (int i = 0; i < l_repeated_encode_string.Length; i++)
 			{
 				result3stream.Read(l_byte, 0, 1); 
 
-				l_byte[0] = (byte)(l_byte[0] ^ l_binary_report_encode_string[i]);
+				l_byte[0] = (byte)(l_byte[0] ^ l_repeated_encode_string[i]);
 
 				resultstream.Write(l_byte, 0, 1);
 			}
