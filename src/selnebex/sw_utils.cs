@@ -76,14 +76,14 @@ namespace selnebex
 		public static string BinaryStringToString(string AString)
 		{
 			string l_result = "";
-			string sTC;
-			int         iTC;
+			string l_hex_digits;
+			int         l_code;
 
 			while (AString.Length > 0) 
 			{
 				if (AString.Length > 1) 
 				{
-					sTC = AString.Substring(0,2);
+					l_hex_digits = AString.Substring(0,2);
 					if (AString.Length > 2 ) 
 					{
 						AString = AString.Substring(2,AString.Length-2);
@@ -95,12 +95,12 @@ namespace selnebex
 				}
 				else 
 				{
-					sTC = AString.Substring(0,1);
+					l_hex_digits = AString.Substring(0,1);
 					AString = "";
 				}
 
-				iTC = HexStrToInt(sTC);
-				l_result += (char)iTC;
+				l_code = HexStrToInt(l_hex_digits);
+				l_result += (char)l_code;
 
 			} /* while */
 
@@ -110,15 +110,15 @@ namespace selnebex
 		public static System.IO.Stream BinaryStringToStream(string AString)
 		{
 			System.IO.MemoryStream l_result = new MemoryStream();
-			string sTC;
-			int iTC;
+			string l_hex_digits;
+			int l_code;
 			System.Byte[] l_byte = new System.Byte[4];
 
 			while (AString.Length > 0) 
 			{
 				if (AString.Length > 1) 
 				{
-					sTC = AString.Substring(0,2);
+					l_hex_digits = AString.Substring(0,2);
 					if (AString.Length > 2 ) 
 					{
 						AString = AString.Substring(2,AString.Length-2);
@@ -130,12 +130,12 @@ namespace selnebex
 				}
 				else 
 				{
-					sTC = AString.Substring(0,1);
+					l_hex_digits = AString.Substring(0,1);
 					AString = "";
 				}
 
-				iTC = HexStrToInt(sTC);
-				l_byte[0] = (byte) iTC;
+				l_code = HexStrToInt(l_hex_digits);
+				l_byte[0] = (byte) l_code;
 				l_result.Write (l_byte, 0, 1);
 
 			} /* while */
@@ -309,7 +309,7 @@ namespace selnebex
 
 		public static string sw_simple_decode_2(string AString)
 		{
-			System.IO.Stream result3stream = BinaryStringToStream(AString);
+			System.IO.Stream encodedstream = BinaryStringToStream(AString);
 			System.IO.MemoryStream resultstream = new MemoryStream();
 			System.IO.MemoryStream result2stream = new MemoryStream();
 
@@ -318,20 +318,20 @@ namespace selnebex
 			System.Byte[] l_byte = new System.Byte[4];
 
 			string l_repeated_encode_string = "";
-			while (result3stream.Length > l_repeated_encode_string.Length)
+			while (encodedstream.Length > l_repeated_encode_string.Length)
 			{
 				l_repeated_encode_string += l_encode_string;
 			}
 
-			l_repeated_encode_string = l_repeated_encode_string.Substring(0, (int)result3stream.Length);
+			l_repeated_encode_string = l_repeated_encode_string.Substring(0, (int)encodedstream.Length);
 
 
-			// write result3stream to resultstream
-			result3stream.Position = 0;
+			// write encodedstream to resultstream
+			encodedstream.Position = 0;
 
 			for (int i = 0; i < l_repeated_encode_string.Length; i++)
 			{
-				result3stream.Read(l_byte, 0, 1); 
+				encodedstream.Read(l_byte, 0, 1); 
 
 				l_byte[0] = (byte)(l_byte[0] ^ l_repeated_encode_string[i]);
 
@@ -372,30 +372,30 @@ namespace selnebex
 		{
 			int l_result = 0;
 			int x, l_scale;
-			string sTC;
+			string l_hex_digits;
 
 			while (AString.Length > 0) // there are char in the HEX are still not translated
 			{
 				x = AString.Length;
 				l_scale = x-1;// Need the scale to multiple fist char by 16^scale and so on
-				sTC = AString.Substring(0,1);
+				l_hex_digits = AString.Substring(0,1);
 
 				l_scale = Convert.ToInt32(Math.Pow(16,l_scale));
-				if (sTC == "1") l_result += l_scale;
-				if (sTC == "2") l_result += 2*l_scale;
-				if (sTC == "3") l_result += 3*l_scale;
-				if (sTC == "4") l_result += 4*l_scale;
-				if (sTC == "5") l_result += 5*l_scale;
-				if (sTC == "6") l_result += 6*l_scale;
-				if (sTC == "7") l_result += 7*l_scale;
-				if (sTC == "8") l_result += 8*l_scale;
-				if (sTC == "9") l_result += 9*l_scale;
-				if (sTC == "A") l_result += 10*l_scale;
-				if (sTC == "B") l_result += 11*l_scale;
-				if (sTC == "C") l_result += 12*l_scale;
-				if (sTC == "D") l_result += 13*l_scale;
-				if (sTC == "E") l_result += 14*l_scale;
-				if (sTC == "F") l_result += 15*l_scale;
+				if (l_hex_digits == "1") l_result += l_scale;
+				if (l_hex_digits == "2") l_result += 2*l_scale;
+				if (l_hex_digits == "3") l_result += 3*l_scale;
+				if (l_hex_digits == "4") l_result += 4*l_scale;
+				if (l_hex_digits == "5") l_result += 5*l_scale;
+				if (l_hex_digits == "6") l_result += 6*l_scale;
+				if (l_hex_digits == "7") l_result += 7*l_scale;
+				if (l_hex_digits == "8") l_result += 8*l_scale;
+				if (l_hex_digits == "9") l_result += 9*l_scale;
+				if (l_hex_digits == "A") l_result += 10*l_scale;
+				if (l_hex_digits == "B") l_result += 11*l_scale;
+				if (l_hex_digits == "C") l_result += 12*l_scale;
+				if (l_hex_digits == "D") l_result += 13*l_scale;
+				if (l_hex_digits == "E") l_result += 14*l_scale;
+				if (l_hex_digits == "F") l_result += 15*l_scale;
 
 				AString = AString.Substring(1, AString.Length-1);
 			}
